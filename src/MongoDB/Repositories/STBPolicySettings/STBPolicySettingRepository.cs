@@ -5,7 +5,6 @@ using ZENVELIX.Common.ProductMasterSettings.MongoDB.DbContext;
 using ZENVELIX.Common.ProductMasterSettings.Domain.STBPolicySettings;
 using Volo.Abp.Domain.Repositories.MongoDB;
 using Volo.Abp.MongoDB;
-using Volo.Abp.MongoDB.DistributedEvents;
 
 namespace ZENVELIX.Common.ProductMasterSettings.MongoDB.Repositories.STBPolicySettings;
 

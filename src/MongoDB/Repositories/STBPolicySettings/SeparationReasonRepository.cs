@@ -6,7 +6,6 @@ using ZENVELIX.Common.ProductMasterSettings.Domain.STBPolicySettings;
 using ZENVELIX.Common.ProductMasterSettings.Domain.SeparationReasons;
 using Volo.Abp.Domain.Repositories.MongoDB;
 using Volo.Abp.MongoDB;
-using Volo.Abp.MongoDB.DistributedEvents;
 
 namespace ZENVELIX.Common.ProductMasterSettings.MongoDB.Repositories.STBPolicySettings;
 

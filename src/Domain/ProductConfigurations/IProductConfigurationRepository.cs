@@ -1,0 +1,9 @@
+using System;
+using Volo.Abp.Domain.Repositories;
+
+namespace ZENVELIX.Common.ProductMasterSettings.Domain.ProductConfigurations
+{
+    public interface IProductConfigurationRepository : IRepository<ProductConfiguration, Guid>
+    {
+    }
+}

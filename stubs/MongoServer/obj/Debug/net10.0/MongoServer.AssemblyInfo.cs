@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("MongoServer")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+37d8b6943f17b65031041d60f47c86d2b1683d9e")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+64ca0f00a93c066a55a483f027b1cafb8dd3413a")]
 [assembly: System.Reflection.AssemblyProductAttribute("MongoServer")]
 [assembly: System.Reflection.AssemblyTitleAttribute("MongoServer")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]

@@ -96,6 +96,9 @@ namespace ZENVELIX.Common.ProductMasterSettings.Tests
             Assert.Equal("Redundancy", updated.Category["en"].Name);
             Assert.Equal((kept.Id, "Layoff"), (Assert.Single(updated.SeparationReasons).Id, updated.SeparationReasons.Single().Reason["en"].Name));
             Assert.Equal("Voluntary", (await Categories.GetAsync(configId, first.Id)).Category["en"].Name);
+            var unknown = new SeparationCategoryReasonUpdateDto { Category = En("Unknown"), SeparationReasons = [] };
+            Assert.Null(await Categories.UpdateAsync(configId, Guid.NewGuid(), unknown));
+            Assert.Null(await Categories.UpdateAsync(Guid.NewGuid(), first.Id, unknown));
         }
 
         [Fact]
@@ -108,6 +111,8 @@ namespace ZENVELIX.Common.ProductMasterSettings.Tests
             Assert.True((await Categories.GetAsync(configId, category.Id)).IsActive);
             Assert.False((await Categories.GetAsync(configId, other.Id)).IsActive);
             Assert.True((await Categories.EnableDisableAsync(configId, other.Id, true)).IsActive);
+            Assert.Null(await Categories.EnableDisableAsync(configId, Guid.NewGuid(), false));
+            Assert.Null(await Categories.EnableDisableAsync(Guid.NewGuid(), other.Id, false));
         }
 
         [Fact]

@@ -1,8 +1,10 @@
+using Microsoft.Extensions.Localization;
 using ZENVELIX.Common.Enums.Shared;
 using ZENVELIX.Common.Exceptions;
 using ZENVELIX.Common.ProductMasterSettings.Application.Contracts.SeparationReasons;
 using ZENVELIX.Common.ProductMasterSettings.Application.Contracts.STBPolicySettings;
 using ZENVELIX.Common.ProductMasterSettings.Domain.Shared.Exceptions;
+using ZENVELIX.Common.ProductMasterSettings.Domain.Shared.Localization;
 using ZENVELIX.Common.ProductMasterSettings.Domain.Shared.STBPolicySettings;
 using Xunit;
 
@@ -54,19 +56,23 @@ namespace ZENVELIX.Common.ProductMasterSettings.Tests
         public async Task Policy_update_sets_country_name_and_reasons_and_keeps_the_code()
         {
             var created = await Policies.CreateAsync(Policy(CountryEnum.Singapore, "SG", Reason("Resignation")));
+            var kept = Reason("Early resignation");
+            kept.Id = created.SeparationReasons.Single().Id;
 
             await Policies.UpdateAsync(created.Id, new STBPolicySettingUpdateDto
             {
                 Country = CountryEnum.India,
                 Name = En("India STB"),
                 BenefitsAccuralPolicies = [],
-                SeparationReasons = [Reason("Retirement")]
+                SeparationReasons = [kept, Reason("Retirement"), Reason("Redundancy")]
             });
 
             var read = await Policies.GetAsync(created.Id);
             Assert.Equal((CountryEnum.India, "SG", "India STB"), (read.Country, read.CountryCode, read.Name["en"].Name));
             Assert.Empty(read.BenefitsAccuralPolicies);
-            Assert.Equal("Retirement", Assert.Single(read.SeparationReasons).Reason["en"].Name);
+            Assert.Equal(["Early resignation", "Redundancy", "Retirement"], read.SeparationReasons.Select(r => r.Reason["en"].Name).Order());
+            Assert.Equal("Early resignation", read.SeparationReasons.Single(r => r.Id == kept.Id).Reason["en"].Name);
+            Assert.Equal("Early resignation", (await Reasons.GetAsync(CountryEnum.India, created.Id, kept.Id)).Reason["en"].Name);
             await AssertFailsWith(ExceptionCodes.STBPolicySettings_Er0002_STBSettingsNotExistsForThisCountry, () => Policies.GetAsync(CountryEnum.Singapore));
         }
 
@@ -109,6 +115,7 @@ namespace ZENVELIX.Common.ProductMasterSettings.Tests
             await AssertFailsWith(code, () => Policies.UpdateAsync(created.Id, new STBPolicySettingUpdateDto { Country = CountryEnum.Singapore, SeparationReasons = [] }));
             await AssertFailsWith(code, () => Policies.UpdateAsync(created.Id, new STBPolicySettingUpdateDto { Country = CountryEnum.Singapore }));
             await AssertFailsWith(ExceptionCodes.STBPolicySettings_Er0002_STBSettingsNotExistsForThisCountry, () => Policies.GetAsync("MY"));
+            Assert.Equal("The separation reason list was empty.", Get<IStringLocalizer<ProductMasterSettingsLibResource>>()[code].Value);
         }
 
         [Fact]

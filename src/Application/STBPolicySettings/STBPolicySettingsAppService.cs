@@ -34,10 +34,9 @@ namespace ZENVELIX.Common.ProductMasterSettings.Application.STBPolicySettings
             }
 
             List<Domain.SeparationReasons.SeparationReason> separationReasons = new List<Domain.SeparationReasons.SeparationReason>();
-            // Parallel.ForEach does not keep input order, so the resulting list order can differ
-            // from the request; each reason gets a new Guid, so ids are not carried over from the
-            // input.
-            Parallel.ForEach(policy.SeparationReasons, x =>
+            // Reasons keep the request's order; each reason gets a new Guid, so ids are not carried
+            // over from the input.
+            foreach (var x in policy.SeparationReasons)
             {
                 Domain.SeparationReasons.SeparationReason reason = new Domain.SeparationReasons.SeparationReason(GuidGenerator.Create())
                 {
@@ -47,13 +46,8 @@ namespace ZENVELIX.Common.ProductMasterSettings.Application.STBPolicySettings
                     Reason = x.Reason,
                     ShortCode = x.ShortCode
                 };
-                // List<T> is not thread-safe; the lock keeps concurrent Adds from the parallel
-                // loop from corrupting the list or losing items.
-                lock (separationReasons)
-                {
-                    separationReasons.Add(reason);
-                }
-            });
+                separationReasons.Add(reason);
+            }
 
             Domain.STBPolicySettings.STBPolicySetting createdSTBSettings = await _sTBPolicySettingsManager
                 .CreateAsync(policy.Country, policy.CountryCode, policy.Name, policy.ShortCode, policy.BenefitsAccuralPolicies, separationReasons);
@@ -91,11 +85,11 @@ namespace ZENVELIX.Common.ProductMasterSettings.Application.STBPolicySettings
             }
 
             List<Domain.SeparationReasons.SeparationReason> separationReasons = new List<Domain.SeparationReasons.SeparationReason>();
-            // As on create, every reason receives a newly generated Guid, so existing reason ids
-            // are replaced on each update and output order may differ from input order.
-            Parallel.ForEach(policy.SeparationReasons, x =>
+            // Reasons keep the ids sent by the client, so existing reason ids survive the update;
+            // only a reason sent without an id gets a new Guid. The request's order is kept.
+            foreach (var x in policy.SeparationReasons)
             {
-                Domain.SeparationReasons.SeparationReason reason = new Domain.SeparationReasons.SeparationReason(GuidGenerator.Create())
+                Domain.SeparationReasons.SeparationReason reason = new Domain.SeparationReasons.SeparationReason(x.Id == Guid.Empty ? GuidGenerator.Create() : x.Id)
                 {
                     Applicables = x.Applicables,
                     EntitlementPolicies = x.EntitlementPolicies,
@@ -103,11 +97,8 @@ namespace ZENVELIX.Common.ProductMasterSettings.Application.STBPolicySettings
                     Reason = x.Reason,
                     ShortCode = x.ShortCode
                 };
-                lock (separationReasons)
-                {
-                    separationReasons.Add(reason);
-                }
-            });
+                separationReasons.Add(reason);
+            }
 
             // Unlike create, update passes neither CountryCode nor ShortCode of the policy, only
             // country, name, accrual policies and reasons.

@@ -23,7 +23,8 @@ public class ProductMasterSettingsLibDomainSharedModule : AbpModule
         {
             options.Resources
                 .Add<ProductMasterSettingsLibResource>("en")
-                .AddBaseTypes(typeof(AbpValidationResource));
+                .AddBaseTypes(typeof(AbpValidationResource))
+                .AddVirtualJson("/Localization/ProductMasterSettingsLib");
         });
 
         Configure<AbpExceptionLocalizationOptions>(options =>

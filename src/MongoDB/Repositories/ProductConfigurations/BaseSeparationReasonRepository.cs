@@ -34,7 +34,7 @@ namespace ZENVELIX.Common.ProductMasterSettings.MongoDB.Repositories.ProductConf
 
             // ElemMatch only makes the document match when the category exists; the array filter
             // below picks which category element receives the push. If nothing matches, nothing is
-            // written, yet data is still returned.
+            // written and null is returned.
             var filter = Builders<ProductConfiguration>.Filter
                 .Eq(x => x.Id, configId) &
                 Builders<ProductConfiguration>.Filter.ElemMatch(
@@ -57,9 +57,9 @@ namespace ZENVELIX.Common.ProductMasterSettings.MongoDB.Repositories.ProductConf
                 ArrayFilters = arrayFilters
             };
 
-            await collection.UpdateOneAsync(filter, update, options);
+            var result = await collection.UpdateOneAsync(filter, update, options);
 
-            return data;
+            return result.MatchedCount == 0 ? null : data;
         }
 
         /// <summary>

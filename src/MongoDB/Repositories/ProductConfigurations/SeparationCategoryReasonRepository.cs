@@ -32,12 +32,12 @@ namespace ZENVELIX.Common.ProductMasterSettings.MongoDB.Repositories.ProductConf
             var updateDefinitionBuilder = Builders<ProductConfiguration>.Update;
 
             // Push appends to the array without checking for an existing Id. If no configuration
-            // has configId, nothing is written, yet data is still returned.
+            // has configId, nothing is written and null is returned.
             var updateDefinition = updateDefinitionBuilder.Push(scr => scr.SeparationCategoryReasons, data);
 
-            await collection.UpdateOneAsync(filter, updateDefinition);
+            var result = await collection.UpdateOneAsync(filter, updateDefinition);
 
-            return data;
+            return result.MatchedCount == 0 ? null : data;
         }
 
         public async Task<SeparationCategoryReason> GetAsync(Guid configId, Guid categoryId)
@@ -93,8 +93,8 @@ namespace ZENVELIX.Common.ProductMasterSettings.MongoDB.Repositories.ProductConf
             var updatedConfig = await collection.FindOneAndUpdateAsync(filter, updateDefinition, findOneAndUpdateOptions);
 
             // The reason is picked from the returned configuration by categoryId. The result is
-            // null if no element with that Id is present.
-            var updatedData = updatedConfig.SeparationCategoryReasons.Where(x => x.Id == categoryId).FirstOrDefault();
+            // null if no configuration matched or no element with that Id is present.
+            var updatedData = updatedConfig?.SeparationCategoryReasons.Where(x => x.Id == categoryId).FirstOrDefault();
 
 
             return updatedData;
@@ -148,7 +148,7 @@ namespace ZENVELIX.Common.ProductMasterSettings.MongoDB.Repositories.ProductConf
             };
 
             var result = await collection.FindOneAndUpdateAsync(filter, updateDefinition, findOneAndUpdateOptions);
-            var updatedConfigList = result.SeparationCategoryReasons.Where(x => x.Id == categoryId).FirstOrDefault();
+            var updatedConfigList = result?.SeparationCategoryReasons.Where(x => x.Id == categoryId).FirstOrDefault();
             return updatedConfigList;
         }
     }

@@ -50,7 +50,7 @@ namespace ZENVELIX.Common.ProductMasterSettings.Application.ProductConfiguration
 
             #endregion
 
-            ProductConfiguration createdReason = await _manager.CreateAsyn(separationCategoryReasons);
+            ProductConfiguration createdReason = await _manager.CreateAsync(separationCategoryReasons);
 
             return ObjectMapper.Map<ProductConfiguration, ProductConfigurationDto>(createdReason);
         }

@@ -13,10 +13,7 @@ namespace ZENVELIX.Common.ProductMasterSettings.Domain.ProductConfigurations
     {
         Task<ProductConfiguration> GetAsync(Guid configId);
         Task<List<ProductConfiguration>> GetAllAsync();
-        /// <summary>
-        /// Named CreateAsyn; any call site must use this exact name.
-        /// </summary>
-        Task<ProductConfiguration> CreateAsyn(List<SeparationCategoryReason> separationCategories);
+        Task<ProductConfiguration> CreateAsync(List<SeparationCategoryReason> separationCategories);
         Task<ProductConfiguration> UpdateAsync(Guid configId, List<SeparationCategoryReason> separationCategories);
     }
 }

@@ -25,7 +25,7 @@ namespace ZENVELIX.Common.ProductMasterSettings.Domain.ProductConfigurations
             return await _repository.GetListAsync();
         }
 
-        public async Task<ProductConfiguration> CreateAsyn(List<SeparationCategoryReason> separationCategories)
+        public async Task<ProductConfiguration> CreateAsync(List<SeparationCategoryReason> separationCategories)
         {
             var configuration = new ProductConfiguration(GuidGenerator.Create())
             {

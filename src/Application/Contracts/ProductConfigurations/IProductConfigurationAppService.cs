@@ -15,9 +15,6 @@ namespace ZENVELIX.Common.ProductMasterSettings.Application.Contracts.ProductCon
     {
         Task<ProductConfigurationDto> GetAsync(Guid configId);
         Task<List<ProductConfigurationDto>> GetAllAsync();
-        /// <summary>
-        /// The manager's matching method is spelled CreateAsyn.
-        /// </summary>
         Task<ProductConfigurationDto> CreateAsync(List<SeparationCategoryReasonCreateDto> input);
         Task<ProductConfigurationDto> UpdateAsync(Guid configId, List<SeparationCategoryReason> separationCategories);
     }

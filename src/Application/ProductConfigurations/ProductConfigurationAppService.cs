@@ -50,23 +50,23 @@ namespace ZENVELIX.Common.ProductMasterSettings.Application.ProductConfiguration
 
             #endregion
 
-            ProductConfiguration createdReason = await _manager.CreateAsync(separationCategoryReasons);
+            ProductConfiguration createdConfiguration = await _manager.CreateAsync(separationCategoryReasons);
 
-            return ObjectMapper.Map<ProductConfiguration, ProductConfigurationDto>(createdReason);
+            return ObjectMapper.Map<ProductConfiguration, ProductConfigurationDto>(createdConfiguration);
         }
 
         public async Task<List<ProductConfigurationDto>> GetAllAsync()
         {
-            List<ProductConfiguration> reason = await _manager.GetAllAsync();
+            List<ProductConfiguration> configurations = await _manager.GetAllAsync();
 
-            return ObjectMapper.Map<List<ProductConfiguration>, List<ProductConfigurationDto>>(reason);
+            return ObjectMapper.Map<List<ProductConfiguration>, List<ProductConfigurationDto>>(configurations);
         }
 
         public async Task<ProductConfigurationDto> GetAsync(Guid configId)
         {
-            ProductConfiguration reason = await _manager.GetAsync(configId);
+            ProductConfiguration configuration = await _manager.GetAsync(configId);
 
-            return ObjectMapper.Map<ProductConfiguration, ProductConfigurationDto>(reason);
+            return ObjectMapper.Map<ProductConfiguration, ProductConfigurationDto>(configuration);
         }
 
         /// <summary>
@@ -75,9 +75,9 @@ namespace ZENVELIX.Common.ProductMasterSettings.Application.ProductConfiguration
         /// </summary>
         public async Task<ProductConfigurationDto> UpdateAsync(Guid configId, List<SeparationCategoryReason> separationCategories)
         {
-            ProductConfiguration reason = await _manager.UpdateAsync(configId, separationCategories);
+            ProductConfiguration updatedConfiguration = await _manager.UpdateAsync(configId, separationCategories);
 
-            return ObjectMapper.Map<ProductConfiguration, ProductConfigurationDto>(reason);
+            return ObjectMapper.Map<ProductConfiguration, ProductConfigurationDto>(updatedConfiguration);
         }
     }
 }

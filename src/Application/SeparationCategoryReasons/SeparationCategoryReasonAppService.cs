@@ -98,9 +98,9 @@ namespace ZENVELIX.Common.ProductMasterSettings.Application.SeparationCategoryRe
                 SeparationReasons = separationReasons
             };
 
-            SeparationCategoryReason createdReason = await _manager.UpdateAsync(configId, categoryId, separationCategoryReason, CurrentUser.Id);
+            SeparationCategoryReason updatedReason = await _manager.UpdateAsync(configId, categoryId, separationCategoryReason, CurrentUser.Id);
             
-            return ObjectMapper.Map<SeparationCategoryReason, SeparationCategoryReasonDto>(createdReason);
+            return ObjectMapper.Map<SeparationCategoryReason, SeparationCategoryReasonDto>(updatedReason);
         }
     }
 }

@@ -37,9 +37,9 @@ public class SeparationReasonRepository:MongoDbRepository<ZwMongoDbContext,Produ
             {
                 return false;
             }
-            foreach (var criterria in filterCriteria)
+            foreach (var criteria in filterCriteria)
             {
-                if (!x.Applicables.Any(y => y.Type == criterria.Key && y.Value == criterria.Value))
+                if (!x.Applicables.Any(y => y.Type == criteria.Key && y.Value == criteria.Value))
                 {
                     return false;
                 }
@@ -54,13 +54,13 @@ public class SeparationReasonRepository:MongoDbRepository<ZwMongoDbContext,Produ
     /// </summary>
     public async Task<SeparationReason> GetAsync(CountryEnum country, Guid policyId, Guid reasonId)
     {
-        var reasons = (await GetCollectionAsync()).AsQueryable().Where(x => x.Country == country && x.Id == policyId && x.IsDeleted==false)
+        var reason = (await GetCollectionAsync()).AsQueryable().Where(x => x.Country == country && x.Id == policyId && x.IsDeleted==false)
             .SelectMany(x => x.SeparationReasons).Where(x=>x.Id==reasonId).FirstOrDefault();
         // A missing policy and a missing reason raise the same exception.
-        if (reasons==null)
+        if (reason==null)
         {
             throw new CustomBusinessException("STBPolicySettings_Couldn't find this Separation Reason");
         }
-        return reasons;
+        return reason;
     }
 }

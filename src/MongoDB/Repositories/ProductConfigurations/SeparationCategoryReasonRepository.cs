@@ -94,10 +94,7 @@ namespace ZENVELIX.Common.ProductMasterSettings.MongoDB.Repositories.ProductConf
 
             // The reason is picked from the returned configuration by categoryId. The result is
             // null if no configuration matched or no element with that Id is present.
-            var updatedData = updatedConfig?.SeparationCategoryReasons.Where(x => x.Id == categoryId).FirstOrDefault();
-
-
-            return updatedData;
+            return updatedConfig?.SeparationCategoryReasons.Where(x => x.Id == categoryId).FirstOrDefault();
         }
 
         public async Task DeleteAsync(
@@ -123,7 +120,7 @@ namespace ZENVELIX.Common.ProductMasterSettings.MongoDB.Repositories.ProductConf
             {
                 ArrayFilters = arrayFilters
             };
-            var result = await collection.FindOneAndUpdateAsync(filter, updateDefinition, option);
+            await collection.FindOneAndUpdateAsync(filter, updateDefinition, option);
         }
 
         public async Task<SeparationCategoryReason> EnableDisableAsync(
@@ -148,8 +145,7 @@ namespace ZENVELIX.Common.ProductMasterSettings.MongoDB.Repositories.ProductConf
             };
 
             var result = await collection.FindOneAndUpdateAsync(filter, updateDefinition, findOneAndUpdateOptions);
-            var updatedConfigList = result?.SeparationCategoryReasons.Where(x => x.Id == categoryId).FirstOrDefault();
-            return updatedConfigList;
+            return result?.SeparationCategoryReasons.Where(x => x.Id == categoryId).FirstOrDefault();
         }
     }
 }

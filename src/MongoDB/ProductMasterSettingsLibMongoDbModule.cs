@@ -24,7 +24,7 @@ public class ProductMasterSettingsLibMongoDbModule : AbpModule
             options.AddDefaultRepositories(true);
             // Binds STBPolicySetting to the custom repository so its create and lookup methods are
             // the ones injected.
-            options.AddRepository<ProductMasterSettings.Domain.STBPolicySettings.STBPolicySetting, STBPolicySettingRepository>();
+            options.AddRepository<STBPolicySetting, STBPolicySettingRepository>();
         });
     }
 

@@ -7,6 +7,7 @@ using ZENVELIX.Common.ProductMasterSettings.Application.AppService;
 using ZENVELIX.Common.ProductMasterSettings.Application.Contracts.Base;
 using ZENVELIX.Common.ProductMasterSettings.Application.Contracts.STBPolicySettings;
 using ZENVELIX.Common.ProductMasterSettings.Domain.SeparationReasons;
+using ZENVELIX.Common.ProductMasterSettings.Domain.Shared.Exceptions;
 using ZENVELIX.Common.ProductMasterSettings.Domain.STBPolicySettings;
 
 namespace ZENVELIX.Common.ProductMasterSettings.Application.STBPolicySettings
@@ -30,15 +31,15 @@ namespace ZENVELIX.Common.ProductMasterSettings.Application.STBPolicySettings
             // never receives an empty list on create.
             if (policy.SeparationReasons == null || policy.SeparationReasons.Count == 0)
             {
-                throw new CustomBusinessException(Domain.Shared.Exceptions.ExceptionCodes.STBPolicySettings_Er0003_SeparationReasonListWasEmpty);
+                throw new CustomBusinessException(ExceptionCodes.STBPolicySettings_Er0003_SeparationReasonListWasEmpty);
             }
 
-            List<Domain.SeparationReasons.SeparationReason> separationReasons = new List<Domain.SeparationReasons.SeparationReason>();
+            List<SeparationReason> separationReasons = new List<SeparationReason>();
             // Reasons keep the request's order; each reason gets a new Guid, so ids are not carried
             // over from the input.
             foreach (var x in policy.SeparationReasons)
             {
-                Domain.SeparationReasons.SeparationReason reason = new Domain.SeparationReasons.SeparationReason(GuidGenerator.Create())
+                SeparationReason reason = new SeparationReason(GuidGenerator.Create())
                 {
                     Applicables = x.Applicables,
                     EntitlementPolicies = x.EntitlementPolicies,
@@ -49,7 +50,7 @@ namespace ZENVELIX.Common.ProductMasterSettings.Application.STBPolicySettings
                 separationReasons.Add(reason);
             }
 
-            Domain.STBPolicySettings.STBPolicySetting createdSTBSettings = await _sTBPolicySettingsManager
+            STBPolicySetting createdSTBSettings = await _sTBPolicySettingsManager
                 .CreateAsync(policy.Country, policy.CountryCode, policy.Name, policy.ShortCode, policy.BenefitsAccuralPolicies, separationReasons);
 
             return ObjectMapper.Map<STBPolicySetting, STBPolicySettingDto>(createdSTBSettings);
@@ -81,15 +82,15 @@ namespace ZENVELIX.Common.ProductMasterSettings.Application.STBPolicySettings
             // Update enforces the same non-empty rule as create, failing with the same error code.
             if (policy.SeparationReasons == null || policy.SeparationReasons.Count == 0)
             {
-                throw new CustomBusinessException(Domain.Shared.Exceptions.ExceptionCodes.STBPolicySettings_Er0003_SeparationReasonListWasEmpty);
+                throw new CustomBusinessException(ExceptionCodes.STBPolicySettings_Er0003_SeparationReasonListWasEmpty);
             }
 
-            List<Domain.SeparationReasons.SeparationReason> separationReasons = new List<Domain.SeparationReasons.SeparationReason>();
+            List<SeparationReason> separationReasons = new List<SeparationReason>();
             // Reasons keep the ids sent by the client, so existing reason ids survive the update;
             // only a reason sent without an id gets a new Guid. The request's order is kept.
             foreach (var x in policy.SeparationReasons)
             {
-                Domain.SeparationReasons.SeparationReason reason = new Domain.SeparationReasons.SeparationReason(x.Id == Guid.Empty ? GuidGenerator.Create() : x.Id)
+                SeparationReason reason = new SeparationReason(x.Id == Guid.Empty ? GuidGenerator.Create() : x.Id)
                 {
                     Applicables = x.Applicables,
                     EntitlementPolicies = x.EntitlementPolicies,
@@ -102,7 +103,7 @@ namespace ZENVELIX.Common.ProductMasterSettings.Application.STBPolicySettings
 
             // Unlike create, update passes neither CountryCode nor ShortCode of the policy, only
             // country, name, accrual policies and reasons.
-            Domain.STBPolicySettings.STBPolicySetting updatedSTBSettings = await _sTBPolicySettingsManager.UpdateAsync(policyId, policy.Country, policy.Name, policy.BenefitsAccuralPolicies, separationReasons);
+            STBPolicySetting updatedSTBSettings = await _sTBPolicySettingsManager.UpdateAsync(policyId, policy.Country, policy.Name, policy.BenefitsAccuralPolicies, separationReasons);
 
             return ObjectMapper.Map<STBPolicySetting, STBPolicySettingDto>(updatedSTBSettings);
         }

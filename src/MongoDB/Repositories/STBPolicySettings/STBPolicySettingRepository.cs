@@ -8,7 +8,7 @@ using Volo.Abp.MongoDB;
 
 namespace ZENVELIX.Common.ProductMasterSettings.MongoDB.Repositories.STBPolicySettings;
 
-public class STBPolicySettingRepository:MongoDbRepository<ZwMongoDbContext,ProductMasterSettings.Domain.STBPolicySettings.STBPolicySetting,Guid>,ISTBPolicySettingRepository
+public class STBPolicySettingRepository:MongoDbRepository<ZwMongoDbContext,STBPolicySetting,Guid>,ISTBPolicySettingRepository
 {
     public STBPolicySettingRepository(IMongoDbContextProvider<ZwMongoDbContext> contextProvider) : base(contextProvider)
     {

@@ -9,7 +9,7 @@ using Volo.Abp.MongoDB;
 
 namespace ZENVELIX.Common.ProductMasterSettings.MongoDB.Repositories.STBPolicySettings;
 
-public class SeparationReasonRepository:MongoDbRepository<ZwMongoDbContext,ProductMasterSettings.Domain.STBPolicySettings.STBPolicySetting,Guid>,ISeparationReasonRepository
+public class SeparationReasonRepository:MongoDbRepository<ZwMongoDbContext,STBPolicySetting,Guid>,ISeparationReasonRepository
 {
     public SeparationReasonRepository(IMongoDbContextProvider<ZwMongoDbContext> contextProvider) : base(contextProvider)
     {

@@ -3,6 +3,7 @@ using ZENVELIX.Common.Enums.Shared;
 using ZENVELIX.Common.Exceptions;
 using ZENVELIX.Common.ProductMasterSettings.MongoDB.DbContext;
 using ZENVELIX.Common.ProductMasterSettings.Domain.STBPolicySettings;
+using ZENVELIX.Common.ProductMasterSettings.Domain.Shared.Exceptions;
 using Volo.Abp.Domain.Repositories.MongoDB;
 using Volo.Abp.MongoDB;
 
@@ -41,7 +42,7 @@ public class STBPolicySettingRepository:MongoDbRepository<ZwMongoDbContext,STBPo
         var stbPolicySetting=(await GetCollectionAsync()).AsQueryable().Where(x => x.Id == policyId && x.IsDeleted==false).FirstOrDefault();
         if(stbPolicySetting==null)
         {
-            throw new CustomBusinessException("CompBenefitsSvc:STBPolicySettings_Er0002_STBSettingsNotExistsForThisCountry");
+            throw new CustomBusinessException(ExceptionCodes.STBPolicySettings_Er0002_STBSettingsNotExistsForThisCountry);
         }
 
         return stbPolicySetting;
@@ -57,7 +58,7 @@ public class STBPolicySettingRepository:MongoDbRepository<ZwMongoDbContext,STBPo
         var stbPolicySetting=(await GetCollectionAsync()).AsQueryable().Where(x => x.CountryCode == countryCode && x.IsDeleted==false).FirstOrDefault();
         if(stbPolicySetting==null)
         {
-            throw new CustomBusinessException("CompBenefitsSvc:STBPolicySettings_Er0002_STBSettingsNotExistsForThisCountry");
+            throw new CustomBusinessException(ExceptionCodes.STBPolicySettings_Er0002_STBSettingsNotExistsForThisCountry);
         }
 
         return stbPolicySetting;
@@ -67,7 +68,7 @@ public class STBPolicySettingRepository:MongoDbRepository<ZwMongoDbContext,STBPo
         var stbPolicySetting=(await GetCollectionAsync()).AsQueryable().Where(x => x.Country == country && x.IsDeleted==false).FirstOrDefault();
         if(stbPolicySetting==null)
         {
-            throw new CustomBusinessException("CompBenefitsSvc:STBPolicySettings_Er0002_STBSettingsNotExistsForThisCountry");
+            throw new CustomBusinessException(ExceptionCodes.STBPolicySettings_Er0002_STBSettingsNotExistsForThisCountry);
         }
 
         return stbPolicySetting;
